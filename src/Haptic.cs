@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Available types of Haptic Feedback that could be used
+/// </summary>
+public enum HapticTypes
+{
+    Warning,
+    Success,
+    Failure,
+    LightImpact,
+    MediumImpact,
+    HeavyImpact,
+}
+static public class Haptic {
+    private const float CoolDown = 0.08f;
+
+    static float _lastVibrationTime;
+
+    static public void Vibrate(HapticTypes type)
+    {
+    }
+}
