@@ -89,6 +89,13 @@ public static class ExtensionMethods
         return ret;
     }
 
+    public static void ResetTransform(this GameObject go)
+    {
+        go.transform.localPosition = Vector3.zero;
+        go.transform.localRotation = Quaternion.identity;
+        go.transform.localScale = Vector3.one;
+    }
+
     public static Color WithAlpha(this Color color, float alpha)
     {
         return new Color(color.r, color.g, color.b, alpha);

@@ -15,9 +15,15 @@ public enum HapticTypes
 static public class Haptic {
     private const float CoolDown = 0.08f;
 
-    static float _lastVibrationTime;
+    static float _lastVibrationTime = -CoolDown;
 
+    /// <summary>
+    /// Vibrates the device unless the last vibration was less than CoolDown ago.
+    /// </summary>
     static public void Vibrate(HapticTypes type)
     {
+        if (Time.time - _lastVibrationTime < CoolDown) return;
+        _lastVibrationTime = Time.time;
+        Handheld.Vibrate();
     }
 }
