@@ -69,7 +69,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
@@ -219,16 +219,16 @@ namespace UnityEngine
             attach(newParent);
             position = worldPosition;
             rotation = worldRotation;
-            var parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
+            var parentScale = newParent is null ? Vector3.one : newParent.lossyScale;
             localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
         }
 
         /// <summary>Keeps the local values.</summary>
         internal void attach(Transform newParent)
         {
-            if (_parent != null) _parent.children.Remove(this);
+            if (_parent is not null) _parent.children.Remove(this);
             _parent = newParent;
-            if (newParent != null) newParent.children.Add(this);
+            if (newParent is not null) newParent.children.Add(this);
         }
 
         public int childCount { get { return children.Count; } }
@@ -236,19 +236,19 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return _parent == null ? localPosition : _parent.TransformPoint(localPosition); }
-            set { localPosition = _parent == null ? value : _parent.inversePoint(value); }
+            get { return _parent is null ? localPosition : _parent.TransformPoint(localPosition); }
+            set { localPosition = _parent is null ? value : _parent.inversePoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
-            set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+            get { return _parent is null ? localRotation : _parent.rotation * localRotation; }
+            set { localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
         public Vector3 lossyScale
         {
-            get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
+            get { return _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -256,14 +256,14 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 point)
         {
             var local = localPosition + localRotation * Vector3.Scale(localScale, point);
-            return _parent == null ? local : _parent.TransformPoint(local);
+            return _parent is null ? local : _parent.TransformPoint(local);
         }
 
         public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
         Vector3 inversePoint(Vector3 world)
         {
-            if (_parent != null) world = _parent.inversePoint(world);
+            if (_parent is not null) world = _parent.inversePoint(world);
             var p = Quaternion.Inverse(localRotation) * (world - localPosition);
             return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
         }

@@ -98,14 +98,12 @@ namespace UnityEngine
         {
             if (obj.destroyed) return;
             obj.destroyed = true;
-            var component = obj as Component;
-            var go = obj as GameObject;
-            if (component != null)
+            if (obj is Component component)
             {
                 component.gameObject.components.Remove(component);
                 components.Remove(component);
             }
-            else if (go != null)
+            else if (obj is GameObject go)
             {
                 foreach (var child in go.transform.children.ToArray()) kill(child.gameObject);
                 foreach (var part in go.components) part.destroyed = true;
