@@ -119,7 +119,11 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play()
+        {
+            isPlaying = true;
+            Console.WriteLine("[particles] " + name + " plays at " + transform.position);
+        }
     }
 
     public class TextAsset : Object
