@@ -15,7 +15,7 @@ public enum HapticTypes
 static public class Haptic {
     private const float CoolDown = 0.08f;
 
-    static float _lastVibrationTime = -CoolDown;
+    static float _lastVibrationTime;
 
     /// <summary>
     /// Vibrates the device unless the last vibration was less than CoolDown ago.

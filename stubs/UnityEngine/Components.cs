@@ -99,7 +99,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        const float FieldOfView = 60;
 
         public static Camera main
         {
@@ -109,7 +109,7 @@ namespace UnityEngine
         /// <summary>Perspective: x and y from 0 to 1 span the view at depth z in front of the camera.</summary>
         public Vector3 ViewportToWorldPoint(Vector3 viewport)
         {
-            float halfHeight = viewport.z * (float) Math.Tan(fieldOfView * Math.PI / 360);
+            float halfHeight = viewport.z * (float) Math.Tan(FieldOfView * Math.PI / 360);
             float halfWidth = halfHeight * Screen.width / Screen.height;
             var local = new Vector3((2 * viewport.x - 1) * halfWidth, (2 * viewport.y - 1) * halfHeight, viewport.z);
             return transform.position + transform.rotation * local;
