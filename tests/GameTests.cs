@@ -140,6 +140,7 @@ public class GameTests
         game.onGameOver += () => over++;
         swallow(platform(0).saveBricks[0]);
         Assert.Equal(1, over);
+        Assert.Equal(0, Camera.main.transform.childCount);
         var stopped = hole.position;
         drag(300, 960);
         Assert.Equal(stopped.x, hole.position.x);

@@ -124,6 +124,25 @@ public class PartsTests
     }
 
     [Fact]
+    public void ColorManagerFadesAndColorLerpEndsOnItsColourThenCallsBack()
+    {
+        var obj = new GameObject("UI");
+        var colors = obj.AddComponent<ColorManager>();
+        var canvas = obj.AddComponent<CanvasGroup>();
+        int calls = 0;
+        var lerp = new ColorLerp(obj.AddComponent<UnityEngine.UI.Text>()) {end = new Color(1, 0, 0, 1), animTime = 0.5f};
+        lerp.callBack += () => calls++;
+        lerp.run();
+        colors.fadeCanvas(canvas, 0, 0.5f, 0.2f);
+        Host.Run(0.45f);
+        Assert.InRange(canvas.alpha, 0.4f, 0.6f);
+        Host.Run(0.5f);
+        Assert.Equal(0, canvas.alpha);
+        Assert.Equal(new Color(1, 0, 0, 1), lerp.txt.color);
+        Assert.Equal(1, calls);
+    }
+
+    [Fact]
     public void ExtensionMethodsConvertOrSayWhy()
     {
         Assert.Equal(12, "12".ToInt());
