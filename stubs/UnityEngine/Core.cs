@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public override string ToString() { return name; }
 
         public static GameObject Instantiate(GameObject original, Transform parent = null)
         {
@@ -65,9 +64,7 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-        public bool activeSelf { get { return active; } }
-
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
         }
