@@ -29,9 +29,9 @@ public class Brick : MonoBehaviour
     private void setLayer()
     {
         ThemedObject themedObject = GetComponent<ThemedObject>();
-        // The layer is chosen by the name: names without "save" get layer 10 and the save colour,
-        // names with it get layer 9 and the kill colour.
-        if (!gameObject.name.Contains("save"))
+        // The layer is chosen by the name: names with "save" get layer 10 and the save colour,
+        // names without it get layer 9 and the kill colour.
+        if (gameObject.name.Contains("save"))
         {
             gameObject.layer = 10;
             themedObject.color = ObjectColor.SaveColor;

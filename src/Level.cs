@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class Level : MonoBehaviour
@@ -79,17 +80,16 @@ public class Level : MonoBehaviour
             var fragmentedData = data[i].Split(',');
             var sclae = fragmentedData[1].Split('@');
             var pos = fragmentedData[2].Split('@');
-            // float.Parse uses the current culture; a comma-decimal locale reads "0.5"
-            // differently.
-            var position = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
-            var scale = new Vector3(float.Parse(sclae[0]), float.Parse(sclae[1]), float.Parse(sclae[2]));
+            // Level data uses dot decimals whatever the device's locale.
+            var position = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
+            var scale = new Vector3(float.Parse(sclae[0], CultureInfo.InvariantCulture), float.Parse(sclae[1], CultureInfo.InvariantCulture), float.Parse(sclae[2], CultureInfo.InvariantCulture));
             int shapeIndex = GetShapeIndex(fragmentedData[0]);
 
             // Unknown shape letters fall back to the cube.
             var brick = Instantiate(shapes[shapeIndex], transform);
 
             brick.transform.localPosition = position;
-            brick.transform.rotation = Quaternion.Euler(0, float.Parse(fragmentedData[3]), 0);
+            brick.transform.rotation = Quaternion.Euler(0, float.Parse(fragmentedData[3], CultureInfo.InvariantCulture), 0);
             brick.transform.localScale = scale;
 
             float pivotHeight = -transform.position.y + brick.transform.position.y;
@@ -109,14 +109,14 @@ public class Level : MonoBehaviour
                 brickComponent.type = ObjectType.Save;
                 brickComponent.gameObject.layer = 10;
                 brickComponent.GetComponent<ThemedObject>().color = ObjectColor.SaveColor;
-                killBricks.Add(brickComponent);
+                saveBricks.Add(brickComponent);
             }
             else
             {
                 brickComponent.type = ObjectType.Kill;
                 brickComponent.gameObject.layer = 9;
                 brickComponent.GetComponent<ThemedObject>().color = ObjectColor.KillColor;
-                saveBricks.Add(brickComponent);
+                killBricks.Add(brickComponent);
             }
         }
         var pos1 = transform.position;
@@ -187,10 +187,11 @@ public class Level : MonoBehaviour
             if (lowestBrick == null)
             {
                 lowestBrick = saveBrick.transform;
+                minDistance = transform.position.y - lowestBrick.position.y;
             }
             else
             {
-                var distance = transform.position.y - lowestBrick.transform.position.y;
+                var distance = transform.position.y - saveBrick.transform.position.y;
                 Debug.Log(distance);
                 if (distance < minDistance)
                 {

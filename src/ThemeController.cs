@@ -24,10 +24,11 @@ public class ThemeController : MonoBehaviour
 
     private void Awake()
     {
+        if (Instance != null) Destroy(Instance.gameObject);
         Instance = this;
         ParseFirebaseColors();
-        // The object persists across scenes, yet Awake also resets Instance when a scene brings
-        // its own copy.
+        // The object persists across scenes; a scene that brings its own copy replaces the earlier
+        // one.
         DontDestroyOnLoad(gameObject);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Firebase.RemoteConfig;
@@ -60,11 +61,55 @@ public class GameTests
         Assert.Equal(14.174f, platform(1).transform.parent.position.z, 3);
         Assert.Equal(3, platform(0).killBricks.Count);
         Assert.Single(platform(0).saveBricks);
+        Assert.Equal(3, platform(1).killBricks.Count);
         Assert.Equal(platform(0).transform.position.z - 0.84144384f, hole.position.z, 3);
         Assert.Equal(2.9f, Camera.main.transform.position.y, 3);
         var kill = platform(0).killBricks[0].GetComponent<Renderer>().material;
         Assert.Same(ThemeController.Instance.GetMaterial(ObjectColor.KillColor), kill);
         Assert.Same(ThemeController.Instance.GetMaterial(ObjectColor.SaveColor), platform(0).saveBricks[0].GetComponent<Renderer>().material);
+    }
+
+    [Fact]
+    public void LevelDataReadsDotDecimalsUnderACommaLocale()
+    {
+        var culture = (CultureInfo) CultureInfo.InvariantCulture.Clone();
+        culture.NumberFormat.NumberDecimalSeparator = ",";
+        culture.NumberFormat.NumberGroupSeparator = ".";
+        var original = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = culture;
+        try { newGame(); } finally { CultureInfo.CurrentCulture = original; }
+        Assert.Equal(0.5f, platform(0).killBricks[0].transform.localPosition.z, 3);
+        Assert.Equal(0.4f, platform(0).killBricks[0].transform.localScale.x, 3);
+    }
+
+    [Fact]
+    public void BrickNameDecidesSaveOrKill()
+    {
+        newGame();
+        foreach (var side in new[] { "save", "kill" })
+        {
+            var brick = new GameObject(side + " brick");
+            brick.AddComponent<MeshRenderer>();
+            brick.AddComponent<ThemedObject>();
+            brick.AddComponent<Brick>();
+            Assert.Equal(side == "save" ? 10 : 9, brick.layer);
+            Assert.Equal(side == "save" ? ObjectColor.SaveColor : ObjectColor.KillColor, brick.GetComponent<ThemedObject>().color);
+        }
+    }
+
+    [Fact]
+    public void CalculateBottomLiftsTheLevelByTheChosenSaveBrick()
+    {
+        newGame();
+        var level = platform(0);
+        var y = level.transform.position.y;
+        level.calculateBottom();
+        Assert.Equal(y + 0.2f, level.transform.position.y, 3);
+        var higher = UnityEngine.Object.Instantiate(level.saveBricks[0].gameObject, level.transform);
+        higher.layer = 10;
+        higher.transform.localPosition += Vector3.up;
+        level.calculateBottom();
+        Assert.Equal(y + 0.2f - 1 + higher.transform.lossyScale.x * 0.5f, level.transform.position.y, 3);
     }
 
     [Fact]
