@@ -130,83 +130,83 @@ public static class ExtensionMethods
 
     public static void SetPositionX(this Transform transform, float x)
     {
-        Vector3 newScale = transform.position;
+        Vector3 newPosition = transform.position;
 
-        newScale.x = x;
+        newPosition.x = x;
 
-        transform.position = newScale;
+        transform.position = newPosition;
     }
 
     public static void SetPositionY(this Transform transform, float y)
     {
-        Vector3 newScale = transform.position;
+        Vector3 newPosition = transform.position;
 
-        newScale.y = y;
+        newPosition.y = y;
 
-        transform.position = newScale;
+        transform.position = newPosition;
     }
 
     public static void SetPositionZ(this Transform transform, float z)
     {
-        Vector3 newScale = transform.position;
+        Vector3 newPosition = transform.position;
 
-        newScale.z = z;
+        newPosition.z = z;
 
-        transform.position = newScale;
+        transform.position = newPosition;
     }
 
     public static void SetLocalPositionX(this Transform transform, float x)
     {
-        Vector3 newScale = transform.localPosition;
+        Vector3 newPosition = transform.localPosition;
 
-        newScale.x = x;
+        newPosition.x = x;
 
-        transform.localPosition = newScale;
+        transform.localPosition = newPosition;
     }
 
     public static void SetLocalPositionY(this Transform transform, float y)
     {
-        Vector3 newScale = transform.localPosition;
+        Vector3 newPosition = transform.localPosition;
 
-        newScale.y = y;
+        newPosition.y = y;
 
-        transform.localPosition = newScale;
+        transform.localPosition = newPosition;
     }
 
     public static void SetLocalPositionZ(this Transform transform, float z)
     {
-        Vector3 newScale = transform.localPosition;
+        Vector3 newPosition = transform.localPosition;
 
-        newScale.z = z;
+        newPosition.z = z;
 
-        transform.localPosition = newScale;
+        transform.localPosition = newPosition;
     }
 
     public static void AddPositionX(this Transform transform, float x)
     {
-        Vector3 newScale = transform.position;
+        Vector3 newPosition = transform.position;
 
-        newScale.x += x;
+        newPosition.x += x;
 
-        transform.position = newScale;
+        transform.position = newPosition;
     }
 
     public static void AddPositionY(this Transform transform, float y)
     {
-        Vector3 newScale = transform.position;
+        Vector3 newPosition = transform.position;
 
-        newScale.y += y;
+        newPosition.y += y;
 
-        transform.position = newScale;
+        transform.position = newPosition;
     }
 
     public static void AddPositionZ(this Transform transform, float z)
     {
-        Vector3 newScale = transform.position;
+        Vector3 newPosition = transform.position;
 
-        newScale.z += z;
+        newPosition.z += z;
 
-        transform.position = newScale;
+        transform.position = newPosition;
     }
 
     /// <summary>

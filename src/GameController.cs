@@ -199,11 +199,11 @@ public partial class GameController : MonoBehaviour
             {
                 csv = Resources.Load<TextAsset>("Levels/1-1");
             }
-            var instantiate = Instantiate(platformPrefab, platformHolder);
-            instantiate.ResetTransform();
+            var platformObject = Instantiate(platformPrefab, platformHolder);
+            platformObject.ResetTransform();
     
-            instantiate.transform.localPosition += Vector3.forward * iteration * LevelGap;
-            var platform = instantiate.GetComponent<Platform>();
+            platformObject.transform.localPosition += Vector3.forward * iteration * LevelGap;
+            var platform = platformObject.GetComponent<Platform>();
             platform.level.GenerateLevelWithCSV(csv.text);
             platform.level.platform = platform;
             // With a single level, one platform is both start and end.

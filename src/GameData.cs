@@ -15,7 +15,7 @@ public class GameData : MonoBehaviour
 
     private static string FIRST;
 
-    private static string[] array;
+    private static string[] levelLists;
 
     private void Awake()
     {
@@ -32,10 +32,10 @@ public class GameData : MonoBehaviour
         var levels = DATA.Split('|');
         FIRST = levels[0];
         // An input without '|' gives an empty array, and getLevelData would then divide by zero.
-        array = new string[levels.Length-1];
+        levelLists = new string[levels.Length-1];
         for (int i = 1; i < levels.Length; i++)
         {
-            array[i - 1] = levels[i];
+            levelLists[i - 1] = levels[i];
         }
     }
 
@@ -46,9 +46,9 @@ public class GameData : MonoBehaviour
     public string getLevelData(int level)
     {
         if (level == -1) return "1-1";
-        int index = level % array.Length;
+        int index = level % levelLists.Length;
 
-        return array[index];
+        return levelLists[index];
     }
 
     static void SetData(string data)

@@ -73,16 +73,16 @@ public class Level : MonoBehaviour
         saveBricks = new List<Brick>();
         killBricks = new List<Brick>();
         string[] data = levelData.Split(';');
-        float topBrickPivot = 999;
-        float topScale = 0;
+        float lowestBrickPivot = 999;
+        float lowestBrickScale = 0;
         for (int i = 0; i < data.Length - 1; i++)
         {
             var fragmentedData = data[i].Split(',');
-            var sclae = fragmentedData[1].Split('@');
+            var scaleValues = fragmentedData[1].Split('@');
             var pos = fragmentedData[2].Split('@');
             // Level data uses dot decimals whatever the device's locale.
             var position = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
-            var scale = new Vector3(float.Parse(sclae[0], CultureInfo.InvariantCulture), float.Parse(sclae[1], CultureInfo.InvariantCulture), float.Parse(sclae[2], CultureInfo.InvariantCulture));
+            var scale = new Vector3(float.Parse(scaleValues[0], CultureInfo.InvariantCulture), float.Parse(scaleValues[1], CultureInfo.InvariantCulture), float.Parse(scaleValues[2], CultureInfo.InvariantCulture));
             int shapeIndex = GetShapeIndex(fragmentedData[0]);
 
             // Unknown shape letters fall back to the cube.
@@ -93,12 +93,12 @@ public class Level : MonoBehaviour
             brick.transform.localScale = scale;
 
             float pivotHeight = -transform.position.y + brick.transform.position.y;
-            // Tracks the brick with the lowest relative Y, despite the "top" names, and later
-            // lifts the level so that brick's base sits at Y 0.
-            if (pivotHeight<topBrickPivot)
+            // Tracks the brick with the lowest relative Y; the level is later lifted so that
+            // brick's base sits at Y 0.
+            if (pivotHeight<lowestBrickPivot)
             {
-                topBrickPivot = pivotHeight;
-                topScale = brick.transform.lossyScale.y;
+                lowestBrickPivot = pivotHeight;
+                lowestBrickScale = brick.transform.lossyScale.y;
             }
             // Flag "0" means layer 9 and the kill colour; any other value means layer 10 and the
             // save colour.
@@ -119,10 +119,10 @@ public class Level : MonoBehaviour
                 killBricks.Add(brickComponent);
             }
         }
-        var pos1 = transform.position;
+        var levelPosition = transform.position;
         // Example: lowest pivot at -0.2 with scale 0.4 gives y = 0.2 + 0.2 = 0.4.
-        pos1.y = -topBrickPivot + 0.5f*topScale;
-        transform.position = pos1;
+        levelPosition.y = -lowestBrickPivot + 0.5f*lowestBrickScale;
+        transform.position = levelPosition;
     }
 
     public void build(string data)

@@ -47,7 +47,7 @@ public class PlayerController : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        _objectQuoe = new Queue();
+        _objectQueue = new Queue();
         // Screen.height is read once at Awake, so a later resolution change is not picked up.
         _touchMultiplier = TouchConstant / Screen.height;
     }
@@ -86,7 +86,7 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    private Queue _objectQuoe;
+    private Queue _objectQueue;
 
     /// <summary>
     /// Releases queued objects at most 10 per frame to spread the cost. Layers are shifted without
@@ -97,10 +97,10 @@ public class PlayerController : MonoBehaviour
         int iteration = 0;
         while (true)
         {
-            if (_objectQuoe.Count != 0)
+            if (_objectQueue.Count != 0)
             {
                 iteration++;
-                var obj = (GameObject) _objectQuoe.Dequeue();
+                var obj = (GameObject) _objectQueue.Dequeue();
 
                 obj
                     .GetComponent<Rigidbody>()

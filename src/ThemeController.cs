@@ -138,19 +138,19 @@ public class Theme
     {
         // Fewer than five entries falls back to the defaults; extra entries are ignored. Entry 0
         // is the save colour and entry 1 the kill colour.
-        string[] i = colors.Split(',');
-        if (i.Length < 5)
+        string[] colorCodes = colors.Split(',');
+        if (colorCodes.Length < 5)
         {
             string DefaultColors = "#ffffff,#ff1c7d,#ffc301,#fff310,#7cc8ff";
-            i = DefaultColors.Split(',');
+            colorCodes = DefaultColors.Split(',');
         }
-     killColor  =  ColorManager.Color(i[1]);
-     saveColor  =  ColorManager.Color(i[0]);
-     darkColor  =  ColorManager.Color(i[2]);
-     lightColor =  ColorManager.Color(i[3]);
+     killColor  =  ColorManager.Color(colorCodes[1]);
+     saveColor  =  ColorManager.Color(colorCodes[0]);
+     darkColor  =  ColorManager.Color(colorCodes[2]);
+     lightColor =  ColorManager.Color(colorCodes[3]);
      // Door reuses the kill colour and hole reuses the dark colour.
      doorColor  =  killColor;
-     waterColor =  ColorManager.Color(i[4]);
+     waterColor =  ColorManager.Color(colorCodes[4]);
      holeColor  =  darkColor;
     }
 }
