@@ -56,7 +56,7 @@ public class Drone : MonoBehaviour
         Vector3 endPosition = _level.transform.parent.position + FlyOffset;
         Move move = new Move(camera);
         move.obj.endPosition = endPosition;
-        move.animTime = 1.8f;
+        move.animTime = Constants.flyTime;
         move.moveType = MoveType.WORLD;
         move.run();
     }

@@ -297,7 +297,7 @@ public class PlayerController : MonoBehaviour
         moveIn.resetStartValues = true;
 
         moveIn.moveType = MoveType.WORLD;
-        moveIn.animTime = 1.8f;
+        moveIn.animTime = Constants.flyTime;
         moveIn.obj.endPosition.z = _level.transform.position.z - Offset;
         moveIn.obj.endPosition.x = 0;
 
