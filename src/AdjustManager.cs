@@ -13,7 +13,7 @@ public class AdjustManager : MonoBehaviour
             return;
         }
 
-        Adjust.trackEvent(new com.adjust.sdk.AdjustEvent(token));
+        Adjust.trackEvent(new AdjustEvent(token));
     
     
     }

@@ -13,6 +13,6 @@ public class DevelopmentHelper : MonoBehaviour
     void Update()
     {
         // Instantaneous frame rate from the last frame only; at a 60 fps cap this reads about 60.
-        fps.text = ((1 / Time.deltaTime)).ToString();
+        fps.text = (1 / Time.deltaTime).ToString();
     }
 }

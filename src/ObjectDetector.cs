@@ -1,11 +1,10 @@
-using System;
-using Object = UnityEngine.Object;
+using UnityEngine;
 
 /// <summary>
 /// Forwards Unity trigger callbacks to assignable delegates; a delegate left null is simply
 /// skipped. The collision delegates are never raised here.
 /// </summary>
-public class ObjectDetector : UnityEngine.MonoBehaviour
+public class ObjectDetector : MonoBehaviour
 {
     public SendGameObject onObjectEnter;
     public SendGameObject onObjectStay;
@@ -15,17 +14,17 @@ public class ObjectDetector : UnityEngine.MonoBehaviour
     public SendGameObject onObjectTriggerStay;
     public SendGameObject onObjectTriggerExit;
     
-    private void OnTriggerEnter(UnityEngine.Collider other)
+    private void OnTriggerEnter(Collider other)
     {
         if (onObjectTriggerEnter != null)onObjectTriggerEnter(other.gameObject);
     }
 
-    private void OnTriggerStay(UnityEngine.Collider other)
+    private void OnTriggerStay(Collider other)
     {
         if (onObjectTriggerStay != null)onObjectTriggerStay(other.gameObject);
     }
 
-    private void OnTriggerExit(UnityEngine.Collider other)
+    private void OnTriggerExit(Collider other)
     {
         if (onObjectTriggerExit != null)onObjectTriggerExit(other.gameObject);
     }
