@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The jobs, each through the example's scene builder and the engine stand-in's frames.</summary>
+/// <summary>What the game does, each through the example's scene builder and the engine stand-in's frames.</summary>
 public class GameTests
 {
     static GameController game { get { return GameController.instance; } }

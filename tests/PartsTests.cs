@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The parts that the jobs rest on, through the engine stand-in's frames.</summary>
+/// <summary>The parts that the game rests on, through the engine stand-in's frames.</summary>
 public class PartsTests
 {
     static string console(Action action)
